@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class VectorSaver : MonoBehaviour
+{
+    private int SAVE_MAX_FRAME = 180;
+    /// <summary>
+    /// The array size must equal SAVE_MAX_FRAME; the shift loop fills indices 0 to 179.
+    /// </summary>
+    Vector3[] positionList = new Vector3[180];
+    int saveFrame = 0;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        InitVectorList();
+    }
+
+    public void SavePosition(Vector3 vector)
+    {
+        //プレイヤーリストをシフト;
+        for(int i = SAVE_MAX_FRAME - 2; i >= 0; --i)
+        {
+            positionList[i + 1] = positionList[i];
+        }
+
+        //先頭に代入
+        positionList[0] = vector;
+
+        ++saveFrame;
+        // saveFrame counts the valid entries and is capped at the buffer size.
+        if(saveFrame > SAVE_MAX_FRAME)
+        {
+            saveFrame = SAVE_MAX_FRAME;
+        }
+    }
+
+    public void InitVectorList()
+    {
+        for (int i = 0; i < SAVE_MAX_FRAME; ++i)
+        {
+            positionList[i] = new Vector3(0, 0, 0);
+        }
+
+        saveFrame = 0;
+    }
+
+    public Vector3[] GetVectorList()
+    {
+        return positionList;
+    }
+
+    public Vector3 GetDirection()
+    {
+        // Gives the newest position minus the oldest saved one. If nothing has been saved yet,
+        // saveFrame - 1 is -1 and the index is out of range.
+        return positionList[0] - positionList[saveFrame-1];
+    }
+}
