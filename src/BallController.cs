@@ -79,7 +79,7 @@ public class BallController : MonoBehaviour
         selectedBallObj = obj;
         ballRigidBody = selectedBallObj.GetComponent<Rigidbody>();
         ballTransform = selectedBallObj.GetComponent<Transform>();
-        deathBlow = selectedBallObj.GetComponentInChildren<DeathBlowPlayer>();
+        deathBlow = selectedBallObj.GetComponentInChildren<DeathBlowPlayer>(true);
 
     }
     // Start is called before the first frame update
@@ -89,7 +89,7 @@ public class BallController : MonoBehaviour
         AddBall(selectedBallObj);
         ballRigidBody = selectedBallObj.GetComponent<Rigidbody>();
         ballTransform = selectedBallObj.GetComponent<Transform>();
-        deathBlow = selectedBallObj.GetComponentInChildren<DeathBlowPlayer>();
+        deathBlow = selectedBallObj.GetComponentInChildren<DeathBlowPlayer>(true);
 
         // Press drags the ball, down resets it, release throws it.
         inputManager.SetExecInputPressMethod(ExecuteSetBallPosition);

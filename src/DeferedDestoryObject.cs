@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Hides the object, without destroying it, once destoryTime seconds have passed.
+/// Hides the object, without destroying it, each time destoryTime seconds have passed since it was
+/// shown.
 /// </summary>
 public class DeferedDestoryObject : MonoBehaviour
 {
@@ -22,6 +23,7 @@ public class DeferedDestoryObject : MonoBehaviour
         if(counter > destoryTime)
         {
             gameObject.SetActive(false);
+            counter = 0;
         }
     }
 }
