@@ -57,17 +57,17 @@ namespace UnityEngine
             Time.deltaTime = FrameTime;
             Time.realtimeSinceStartup += FrameTime;
             Wake(objects);
-            foreach (var behaviour in Behaviours().Where(b => b.awoken && !b.started))
+            foreach (var behaviour in Active<MonoBehaviour>(objects).Where(b => b.awoken && !b.started))
             {
                 if (!Live(behaviour)) continue;
                 behaviour.started = true;
                 Call(behaviour, "Start");
             }
-            foreach (var behaviour in Behaviours().Where(b => b.started))
+            foreach (var behaviour in Active<MonoBehaviour>(objects).Where(b => b.started))
             {
                 if (Live(behaviour)) Call(behaviour, "Update");
             }
-            foreach (var body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
+            foreach (var body in Active<Rigidbody>(objects))
             {
                 body.transform.position += body.velocity * Time.deltaTime;
             }
@@ -80,12 +80,13 @@ namespace UnityEngine
 
         static bool Live(MonoBehaviour behaviour) => !behaviour.gameObject.destroyed && behaviour.gameObject.activeInHierarchy;
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        /// <summary>The components of that type on the active objects, taken before any is called.</summary>
+        internal static List<T> Active<T>(IEnumerable<GameObject> from) =>
+            from.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static void Wake(IEnumerable<GameObject> from)
         {
-            foreach (var behaviour in from.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var behaviour in Active<MonoBehaviour>(from))
             {
                 if (behaviour.awoken || !Live(behaviour)) continue;
                 behaviour.awoken = true;

@@ -84,7 +84,7 @@ namespace UnityEngine
 
     public class Camera : Component
     {
-        public static Camera main => Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null);
+        public static Camera main => Engine.Active<Camera>(Engine.objects).FirstOrDefault();
 
         /// <summary>A plain mapping: 100 pixels from the screen's centre are one unit from the camera,
         /// z is the distance ahead.</summary>
