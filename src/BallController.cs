@@ -205,9 +205,6 @@ public class BallController : MonoBehaviour
         position.y += 0.7f;
 
         SetThrowPosition(position);
-
-        // Stores the world-scale result, not screen pixels, as the next reference point.
-        prevMousePosition = position;
     }
 
     private void ExecuteThrowBall()
@@ -268,12 +265,12 @@ public class BallController : MonoBehaviour
     // 必殺技を使う
     public void ActiveDeathBlow()
     {
-        // The credit is taken even when none was left, so it can go negative.
+        // The credit is taken only when the shot plays.
         if (gameParameter.DeathBlowCredit >= 1)
         {
             deathBlow.Play();
+            gameParameter.DeathBlowCredit -= 1;
         }
-        gameParameter.DeathBlowCredit -= 1;
     }
     public void CanThrowOn()
     {

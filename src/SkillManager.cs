@@ -4,6 +4,7 @@ using UnityEngine;
 public class SkillManager : MonoBehaviour
 {
     private const float GIANT_BALL_MASS = 20.0f;//巨大球の重量指定
+    private const float DEFAULT_BALL_MASS = 10.0f;//BallControllerの通常球と同じ重量
 
     /// <summary>
     /// Indices 0, 1 and 2 are the giant, split and rapid-fire skills, matching the method slots
@@ -66,12 +67,12 @@ public class SkillManager : MonoBehaviour
             {
                 //スキルの発動を制御する部分
 
-                if (SkillOn[0] && skill.name == "bachibachi")
+                if (skill.name == "bachibachi")
                 {
                     skill.gameObject.SetActive(SkillOn[0]);
 
                     Rigidbody rb = balls.GetComponent<Rigidbody>();
-                    rb.mass = GIANT_BALL_MASS;
+                    rb.mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
 
                 }
                 if (skill.name == "Spred")

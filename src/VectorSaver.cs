@@ -51,8 +51,7 @@ public class VectorSaver : MonoBehaviour
 
     public Vector3 GetDirection()
     {
-        // Gives the newest position minus the oldest saved one. If nothing has been saved yet,
-        // saveFrame - 1 is -1 and the index is out of range.
-        return positionList[0] - positionList[saveFrame-1];
+        // Gives the newest position minus the oldest saved one; zero if nothing has been saved yet.
+        return positionList[0] - positionList[Mathf.Max(saveFrame-1, 0)];
     }
 }

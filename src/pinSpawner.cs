@@ -40,6 +40,9 @@ public class pinSpawner : MonoBehaviour
 
     private int nAllPinNum;
 
+    // Set when the rack is kept for another roll, so clearing it then is a spare, not a strike.
+    private bool bRackKept;
+
     private float fDetectStart;
     private float fDetectEnd;
 
@@ -77,9 +80,9 @@ public class pinSpawner : MonoBehaviour
 
         UIcontroll.SetCombo(nNumKnocdownPin);
 
-        // A strike is shown while every pin in the rack is down; otherwise a spare is shown once
-        // the knocked-down total reaches the rack size.
-        if (nNumKnocdownPin == nAllPinNum)
+        // A strike is shown while every pin in the rack is down on its first roll; otherwise a
+        // spare is shown once the knocked-down total reaches the rack size.
+        if (nNumKnocdownPin == nAllPinNum && !bRackKept)
         {
             UIcontroll.SetDrawStrike(true);
         }
@@ -178,6 +181,7 @@ public class pinSpawner : MonoBehaviour
 
         nNumStandPin = nAllPinNum;
         nNumKnocdownPin = 0;
+        bRackKept = false;
 
         SetNowFramePinNum();
 
@@ -242,6 +246,7 @@ public class pinSpawner : MonoBehaviour
             }
         }
 
+        bRackKept = true;
         ResetAllFlag();
     }
 

@@ -115,6 +115,7 @@ namespace UnityEngine
         public const float Rad2Deg = 180f / MathF.PI;
 
         public static float Sqrt(float f) => MathF.Sqrt(f);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     public struct Rect

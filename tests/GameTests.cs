@@ -83,11 +83,13 @@ public class GameTests : IDisposable
         var ball = GameObject.Find("MainBall");
         var body = ball.GetComponent<Rigidbody>();
 
-        Run("mouse 480 270");
+        // Pressed off the centre, the ball follows the drag from where it began.
+        Run("mouse 580 270");
         Assert.Contains("[InfoWidget] gone", Run("down"));
         Assert.Equal("(0.00, 0.70, -9.00)", ball.transform.position.ToString());
-        Run("mouse 485 275", "mouse 490 280");
-        Assert.True(ball.transform.position.x > 0.05f && ball.transform.position.y > 0.7f);
+        Run("mouse 585 275", "mouse 590 280");
+        Assert.Equal(0.1f, ball.transform.position.x, 4);
+        Assert.True(ball.transform.position.y > 0.7f);
         Run("up");
         Assert.Equal(0f, body.velocity.z);
 
@@ -214,6 +216,11 @@ public class GameTests : IDisposable
         Assert.Contains("必殺技発動", output);
         Assert.Contains("MP: MP:80", output);
         Assert.Equal("", Run("click DeathBlowButton"));
+
+        // After a turn the ball is bound again, its effect hidden.
+        Find<GameParameter>("GameParameter").DeathBlowCredit = 1;
+        Turn(3);
+        Assert.Contains("必殺技発動", Run("click DeathBlowButton"));
     }
 
     [Fact]
