@@ -165,12 +165,12 @@ public class BallController : MonoBehaviour
     public void RocateInit()
     {
         ballTransform.position = BALL_START_POSITION;
-        ballTransform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
+        ballTransform.rotation = Quaternion.identity;
 
         // The Rigidbody pose is set too so the physics step does not put the ball back at its old
         // transform.
         ballRigidBody.position = BALL_START_POSITION;
-        ballRigidBody.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
+        ballRigidBody.rotation = Quaternion.identity;
         ballRigidBody.velocity = Vector3.zero;
         ballRigidBody.angularVelocity = Vector3.zero;
     }

@@ -58,7 +58,7 @@ public class GameParameter : MonoBehaviour
 
     public float PlayerPower = 150.0f;
 
-    public Vector3 UserHelperPower = new Vector3(0.0f, 0.0f, 0.0f);
+    public Vector3 UserHelperPower = Vector3.zero;
 
     public int UserScore = 0;
 

@@ -187,10 +187,10 @@ public class GameRuler : MonoBehaviour
     private void RepopBall()
     {
         ballObj.transform.position = BallRepopPos;
-        ballObj.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
+        ballObj.transform.rotation = Quaternion.identity;
 
         Rigidbody ballRigidBody = ballObj.GetComponent<Rigidbody>();
-        ballRigidBody.angularVelocity = new Vector3(0.0f, 0.0f, 0.0f);
+        ballRigidBody.angularVelocity = Vector3.zero;
         ballRigidBody.velocity = Vector3.zero;
 
         ballController.CanThrowOn();

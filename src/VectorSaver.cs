@@ -38,7 +38,7 @@ public class VectorSaver : MonoBehaviour
     {
         for (int i = 0; i < SAVE_MAX_FRAME; ++i)
         {
-            positionList[i] = new Vector3(0, 0, 0);
+            positionList[i] = Vector3.zero;
         }
 
         saveFrame = 0;
