@@ -8,8 +8,7 @@ public class SkillManager : MonoBehaviour
 
     /// <summary>
     /// Indices 0, 1 and 2 are the giant, split and rapid-fire skills, matching the method slots
-    /// registered in Start. SkillViewer also writes these costs as fixed text, so change both
-    /// together.
+    /// registered in Start. SkillViewer shows these costs.
     /// </summary>
     private int[] SKILL_COST = new int[] { 15, 20, 30 };
     //スキルの消費MPを設定

@@ -28,10 +28,9 @@ public class SkillViewer : MonoBehaviour
         ChangeImage("Model/Tex/icon_spread", -1);
         ChangeImage("Model/Tex/icon_rapid", -1);
 
-        // These costs are fixed text and must be kept in step with SkillManager.SKILL_COST.
-        mpView[0].text = "15";
-        mpView[1].text = "20";
-        mpView[2].text = "30";
+        mpView[0].text = skillManager.GetSkillCost(0).ToString();
+        mpView[1].text = skillManager.GetSkillCost(1).ToString();
+        mpView[2].text = skillManager.GetSkillCost(2).ToString();
 
     }
 

@@ -2,11 +2,8 @@ using UnityEngine;
 
 public class VectorSaver : MonoBehaviour
 {
-    private int SAVE_MAX_FRAME = 180;
-    /// <summary>
-    /// The array size must equal SAVE_MAX_FRAME; the shift loop fills indices 0 to 179.
-    /// </summary>
-    Vector3[] positionList = new Vector3[180];
+    private const int SAVE_MAX_FRAME = 180;
+    Vector3[] positionList = new Vector3[SAVE_MAX_FRAME];
     int saveFrame = 0;
 
     // Start is called before the first frame update
