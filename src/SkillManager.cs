@@ -70,8 +70,7 @@ public class SkillManager : MonoBehaviour
                 {
                     skill.gameObject.SetActive(SkillOn[0]);
 
-                    Rigidbody rb = balls.GetComponent<Rigidbody>();
-                    rb.mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
+                    balls.GetComponent<Rigidbody>().mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
 
                 }
                 if (skill.name == "Spred")
@@ -97,24 +96,21 @@ public class SkillManager : MonoBehaviour
     public void SwitchSkillFrag1()
     {
         //ビット反転
-        bool bit = true;
-        SkillOn[0] ^= bit;
+        SkillOn[0] = !SkillOn[0];
 
     }
 
     public void SwitchSkillFrag2()
     {
         //ビット反転
-        bool bit = true;
-        SkillOn[1] ^= bit;
+        SkillOn[1] = !SkillOn[1];
 
     }
 
     public void SwitchSkillFrag3()
     {
         //ビット反転
-        bool bit = true;
-        SkillOn[2] ^= bit;
+        SkillOn[2] = !SkillOn[2];
 
     }
 

@@ -36,21 +36,17 @@ public class SpritBall : MonoBehaviour
 
         Vector3 cLoc = controllBallObj.transform.position;
 
-        float fNewBallSpace = SPRIT_BALL_SPACE;
-
         // Two balls are placed 1.5 units to either side of the controlled ball. The second
         // position comes from stepping back 2 * 1.5 from the first.
-        cLoc.x += fNewBallSpace;
+        cLoc.x += SPRIT_BALL_SPACE;
 
         GameObject ball1 = Instantiate(BallPrefab);
-        Transform trs1 = ball1.GetComponent<Transform>();
-        trs1.position = cLoc;
+        ball1.transform.position = cLoc;
 
-        cLoc.x -= fNewBallSpace * 2;
+        cLoc.x -= SPRIT_BALL_SPACE * 2;
 
         GameObject ball2 = Instantiate(BallPrefab);
-        Transform trs2 = ball2.GetComponent<Transform>();
-        trs2.position = cLoc;
+        ball2.transform.position = cLoc;
 
         // Both extra balls get the same force as the controlled ball, so they travel in parallel.
         ball1.GetComponent<Rigidbody>().AddForce(direction);

@@ -41,8 +41,7 @@ public class UIController : MonoBehaviour
 
         // The flag is flipped here and flipped again inside ControlGatterLane, so the lane starts
         // in the state set in the inspector.
-        bool bit = true;
-        gatterOnOff ^= bit;
+        gatterOnOff = !gatterOnOff;
 
         ControlGatterLane();
 
@@ -73,8 +72,7 @@ public class UIController : MonoBehaviour
 
     void ControlGatterLane()
     {
-        bool bit = true;
-        gatterOnOff ^= bit;
+        gatterOnOff = !gatterOnOff;
 
         gatterLane.SetActive(gatterOnOff);
 

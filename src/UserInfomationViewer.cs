@@ -78,10 +78,8 @@ public class UserInfomationViewer : MonoBehaviour
 
     public void Switch()
     {
-        //ビット反転用
-        bool bit = true;
         // If this deactivates the object, its Update stops, so only Open can show it again.
-        this.gameObject.SetActive(this.gameObject.activeSelf ^ bit);
+        this.gameObject.SetActive(!this.gameObject.activeSelf);
     }
     
 }
