@@ -58,7 +58,7 @@ public class BallController : MonoBehaviour
 
     private Vector3 Force;
     private float z_pow = 0;
-    private float z_pow_2 = 0;
+    private float throw_z_pow = 0;
 
     private float mouse_move_y = 0;
     public Vector3 GetForce()
@@ -137,7 +137,7 @@ public class BallController : MonoBehaviour
 
             // Kept apart from z_pow so ThrowBall reads the last held value after the button is
             // released.
-            z_pow_2 = z_pow;
+            throw_z_pow = z_pow;
         }
         if (canthrow)
         {
@@ -237,7 +237,7 @@ public class BallController : MonoBehaviour
         // On desktop the drag-derived power replaces the flick z component.
         if (!Application.isMobilePlatform)
         {
-            force.z = z_pow_2;
+            force.z = throw_z_pow;
         }
         ballRigidBody.AddForce(force);
         Force = force;

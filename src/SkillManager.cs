@@ -55,13 +55,13 @@ public class SkillManager : MonoBehaviour
     void Update()
     {
         //ターン条件はBallController->BallOpration->投球(左クリック)
-        List<GameObject> Balls = controller.GetBallList();
+        List<GameObject> balls = controller.GetBallList();
 
         // Every tracked ball, including extra split and rapid-fire balls, gets its effect children
         // updated each frame.
-        foreach (GameObject balls in Balls)
+        foreach (GameObject ball in balls)
         {
-            Transform[] skills = balls.GetComponentInChildren<DeathBlowPlayer>(true).GetComponentsInChildren<Transform>(true);
+            Transform[] skills = ball.GetComponentInChildren<DeathBlowPlayer>(true).GetComponentsInChildren<Transform>(true);
             foreach(var skill in skills)
             {
                 //スキルの発動を制御する部分
@@ -70,7 +70,7 @@ public class SkillManager : MonoBehaviour
                 {
                     skill.gameObject.SetActive(SkillOn[0]);
 
-                    balls.GetComponent<Rigidbody>().mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
+                    ball.GetComponent<Rigidbody>().mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
 
                 }
                 if (skill.name == "Spred")
@@ -87,7 +87,7 @@ public class SkillManager : MonoBehaviour
             }
 
             //ブラックアウトの有効無効化
-            balls.GetComponentInChildren<DeathBlowPlayer>(true).gameObject.SetActive(SkillOn[0] || SkillOn[1] || SkillOn[2]);
+            ball.GetComponentInChildren<DeathBlowPlayer>(true).gameObject.SetActive(SkillOn[0] || SkillOn[1] || SkillOn[2]);
 
         }
 

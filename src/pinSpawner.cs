@@ -3,8 +3,8 @@ using UnityEngine;
 public class pinSpawner : MonoBehaviour
 {
     /// <summary>
-    /// Horizontal spacing between neighbouring pins; not read by the shown code, which spaces pins
-    /// by the local radius in SetPinRow.
+    /// Horizontal spacing between neighbouring pins; unused, as SetPinRow spaces pins by its local
+    /// radius.
     /// </summary>
     private const float PIN_SPACE = 18.5f;
 
@@ -17,7 +17,7 @@ public class pinSpawner : MonoBehaviour
     [SerializeField] private GameObject pinPrefab;
     [SerializeField] private GameObject ballObj;
     [SerializeField] private GameRuler Ruler;
-    int START_PIN_ROW = 3;
+    int nPinRow = 3;
     [SerializeField] private GameObject gatterlane;
     [SerializeField] private UIController UIcontroll;
 
@@ -123,13 +123,13 @@ public class pinSpawner : MonoBehaviour
         nAllPinNum = 0;
 
         // The increment happens before the loop, so the first call already builds 4 rows.
-        START_PIN_ROW++;
+        nPinRow++;
 
         int x = 0;
         int y = 0;
         float posZ = 0f;
 
-        for (x = 0; x < START_PIN_ROW; x++)
+        for (x = 0; x < nPinRow; x++)
         {
             // Rows are one equilateral-triangle height apart. For example, row 2 sits at 2 * 0.866
             // * 0.925, about 1.60 units deeper.
@@ -444,16 +444,16 @@ public class pinSpawner : MonoBehaviour
 
         Transform[] children = gatterlane.GetComponentsInChildren<Transform>();
 
-        foreach (var childScript in children)
+        foreach (var child in children)
         {
-            if (childScript.name == "Left")
+            if (child.name == "Left")
             {
-                if(childScript.transform.position.x > ballX)return true;
+                if(child.position.x > ballX)return true;
             }
 
-            if (childScript.name == "Right")
+            if (child.name == "Right")
             {
-                if (childScript.transform.position.x < ballX) return true;
+                if (child.position.x < ballX) return true;
             }
 
         }
