@@ -4,8 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13-15: components that no scene of the example holds, on objects placed as a scene would
-/// place them.
+/// Components that no scene of the example holds, on objects placed as a scene would place them.
 /// </summary>
 public class ComponentTests : IDisposable
 {

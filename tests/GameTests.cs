@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1-12, played through the example's scenes and commands, reading what it prints.
+/// The game, played through the example's scenes and commands, reading what it prints.
 /// </summary>
 public class GameTests : IDisposable
 {
