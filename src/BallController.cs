@@ -13,7 +13,7 @@ public class BallController : MonoBehaviour
     /// </summary>
     private const float CAN_RE_THROW_SPEED = 15.0f;
     private const float ballZValue = -9.0f;
-    private float DEFAULT_BALL_MASS = 10.0f;
+    public const float DEFAULT_BALL_MASS = 10.0f;
 
     /// <summary>
     /// The drag keeps the ball on this z plane; only x and y follow the pointer.

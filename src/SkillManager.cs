@@ -4,7 +4,6 @@ using UnityEngine;
 public class SkillManager : MonoBehaviour
 {
     private const float GIANT_BALL_MASS = 20.0f;//巨大球の重量指定
-    private const float DEFAULT_BALL_MASS = 10.0f;//BallControllerの通常球と同じ重量
 
     /// <summary>
     /// Indices 0, 1 and 2 are the giant, split and rapid-fire skills, matching the method slots
@@ -70,7 +69,7 @@ public class SkillManager : MonoBehaviour
                 {
                     skill.gameObject.SetActive(SkillOn[0]);
 
-                    ball.GetComponent<Rigidbody>().mass = SkillOn[0] ? GIANT_BALL_MASS : DEFAULT_BALL_MASS;
+                    ball.GetComponent<Rigidbody>().mass = SkillOn[0] ? GIANT_BALL_MASS : BallController.DEFAULT_BALL_MASS;
 
                 }
                 if (skill.name == "Spred")
